@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,11 +32,6 @@ public static class Play
 
         return (min, max);
     }
-
-    /// <summary>
-    /// The names of the clips playing now.
-    /// </summary>
-    public static string[] Playing() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name).ToArray();
 
     public static bool Animated(Component owner, string parameter) => owner.GetComponent<Animator>().GetBool(Animator.StringToHash(parameter));
 

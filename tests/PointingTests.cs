@@ -64,7 +64,7 @@ public class PointingTests
         Assert.Equal(Vector3.zero, tool.localPosition);
         Assert.Equal(Quaternion.identity, tool.localRotation);
         Assert.Equal(9, tool.gameObject.layer);
-        Assert.Contains("pick", Playing());
+        Assert.Contains("pick", Level.Playing());
         Assert.True(Animated(tool, "IsEquipped"));
 
         // Down onto the lower floor, 2 below the upper one.
@@ -72,7 +72,7 @@ public class PointingTests
         Near(-1.7, tool.position.y);
         Assert.Equal(Vector3.zero, tool.rotation.eulerAngles);
         Assert.Equal(0, tool.gameObject.layer);
-        Assert.Contains("drop", Playing());
+        Assert.Contains("drop", Level.Playing());
         Assert.False(level.Equipment.HasEquipment);
         level.Keys("1");
         Assert.False(Animated(tool, "IsEquipped"));
@@ -84,7 +84,7 @@ public class PointingTests
         var level = new Level().Keys(TakeScaleUp + ToCrate + "1 Mouse0");
         Assert.Equal(State.Big, level.Crate.CurrentState);
         Assert.True(Animated(level.ScaleUp, "Use"));
-        Assert.Contains("scale up", Playing());
+        Assert.Contains("scale up", Level.Playing());
         level.Keys("60");
         Near(1.5, level.Crate.transform.localScale.x);
         level.Keys("1 Mouse0;60;1 Mouse0");
@@ -95,7 +95,7 @@ public class PointingTests
         level.Keys("1 Q;1 MouseX=135 MouseY=-10;1 Mouse0;1 MouseX=-135 MouseY=10");
         Assert.Same(level.ScaleDown, level.Equipment.CurrentEquipment);
         level.Keys("1 Mouse0");
-        Assert.Contains("scale down", Playing());
+        Assert.Contains("scale down", Level.Playing());
         level.Keys("1;1 Mouse0;1;1 Mouse0;1;1 Mouse0;60");
         Assert.Equal(State.Small, level.Crate.CurrentState);
         Near(0.5, level.Crate.transform.localScale.x);
@@ -108,12 +108,12 @@ public class PointingTests
         var level = new Level().Keys(TakeScaleUp + "1 MouseX=180;1 Mouse0");
         Assert.True(level.ScaleDown.IsBig);
         Near(1.5, level.ScaleDown.transform.localScale.x);
-        Assert.Contains("upgrade", Playing());
+        Assert.Contains("upgrade", Level.Playing());
         Assert.True(Animated(level.ScaleDown, "Upgrade"));
         Assert.Same(level.ScaleUp, level.Equipment.CurrentEquipment);
         level.Keys("10;1 Mouse0");
         Assert.False(level.CursorController.IsSelecting);
-        Assert.DoesNotContain("upgrade", Playing());
+        Assert.DoesNotContain("upgrade", Level.Playing());
 
         level.Keys("1 Q;1 Mouse0;1 MouseX=-135 MouseY=10;1 Mouse0;1;1 Mouse0");
         Assert.Equal(State.SuperSmall, level.Crate.CurrentState);
