@@ -79,8 +79,11 @@ public class Bridge : MonoBehaviour, ICursorInteractable
         if (playerEquipment.CurrentEquipment is ScaleUpTool) 
         {
             UpdateState(State.Big);
-            // Growing the bridge also moves the player straight to the teleport target.
+            // Growing the bridge also moves the player straight to the teleport target, with the
+            // controller off for the move so that its next Move does not put the player back.
+            FindObjectOfType<FirstPersonCharacterMovement>().GetComponent<CharacterController>().enabled = false;
             FindObjectOfType<FirstPersonCharacterMovement>().transform.position = teleportTarget.position;
+            FindObjectOfType<FirstPersonCharacterMovement>().GetComponent<CharacterController>().enabled = true;
         }
         else
         {

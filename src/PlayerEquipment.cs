@@ -1,3 +1,4 @@
+using System.Linq;
 using Rewired;
 using UnityEngine;
 
@@ -54,9 +55,11 @@ public class PlayerEquipment : MonoBehaviour
         // If nothing under the tool is hit within 10 units, it lands at world height 0.
         var yPos = 0f;
         
-        if (Physics.RaycastNonAlloc(CurrentEquipment.transform.position, Vector3.down, raycastHits, 10f, layerMask) > 0)
+        int hitCount = Physics.RaycastNonAlloc(CurrentEquipment.transform.position, Vector3.down, raycastHits, 10f, layerMask);
+        if (hitCount > 0)
         {
-            yPos = raycastHits[0].point.y;
+            // Hits come in no set order; the highest one is the surface right under the tool.
+            yPos = raycastHits.Take(hitCount).Max(hit => hit.point.y);
         }
         
         // Without a parent, local position equals world position. For example, ground at y 2

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's physics, as plain as src/ asks: axis-aligned boxes (rotation is
 // not taken into account), a character controller that is pushed out of solid boxes and sends
-// trigger messages, sphere checks and raycasts.
+// trigger messages, sphere checks and raycasts. As in the engine, which does not sync each
+// transform change to the physics, a controller moves on from where its last Move left it: a
+// position set on its transform in between lasts only if the controller is disabled and enabled.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,6 +65,22 @@ namespace UnityEngine
         public Vector3 velocity { get; private set; }
 
         /// <summary>
+        /// Where the physics has the controller, as its last Move left it; null, so that the next
+        /// Move starts from the transform, before the first Move and after enabled is set.
+        /// </summary>
+        private Vector3? physicsPosition;
+
+        public new bool enabled
+        {
+            get => base.enabled;
+            set
+            {
+                base.enabled = value;
+                physicsPosition = null;
+            }
+        }
+
+        /// <summary>
         /// The box of its radius and height around center.
         /// </summary>
         internal override (Vector3 min, Vector3 max) Bounds => Box(transform.position + center, new Vector3(radius, height / 2, radius));
@@ -73,8 +91,8 @@ namespace UnityEngine
         /// </summary>
         public void Move(Vector3 motion)
         {
-            var start = transform.position;
-            transform.position += motion;
+            var start = physicsPosition ?? transform.position;
+            transform.position = start + motion;
             var others = All().Where(c => !c.transform.IsChildOf(transform)).ToList();
             foreach (var solid in others.Where(c => !c.isTrigger && Overlaps(c)))
             {
@@ -98,6 +116,7 @@ namespace UnityEngine
             }
 
             velocity = (transform.position - start) / Time.deltaTime;
+            physicsPosition = transform.position;
 
             var now = others.Where(c => c.isTrigger && Overlaps(c)).ToList();
             foreach (var entered in now.Except(triggers))

@@ -57,6 +57,9 @@ public class ZoneTests
         }
 
         Assert.Equal(new Vector3(0, 2, 0), body.position);
+        // The next step goes on from there.
+        level.Keys("1 W");
+        Near(0.05, body.position.z);
     }
 
     [Fact]

@@ -191,6 +191,8 @@ namespace FirstPersonCharacterController
             {
                 audioPlayed1 = false;
             }
+
+            lastSin = sin;
         }
 
         private void CharacterMovementOnFall(float height)

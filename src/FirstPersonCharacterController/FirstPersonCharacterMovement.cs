@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Rewired;
 using UnityEngine;
 
@@ -104,11 +105,12 @@ namespace FirstPersonCharacterController
                 {
                     float jumpHeight = characterSettings.jumpHeight;
                     
-                    if (Physics.RaycastNonAlloc(ceilingCheck.position, ceilingCheck.up, raycastHits, characterSettings.jumpHeight, groundMask) > 0)
+                    int hitCount = Physics.RaycastNonAlloc(ceilingCheck.position, ceilingCheck.up, raycastHits, characterSettings.jumpHeight, groundMask);
+                    if (hitCount > 0)
                     {
                         // Limits the jump to the gap above the head when a ceiling lies within
-                        // jump range.
-                        jumpHeight = raycastHits[0].point.y - ceilingCheck.position.y;
+                        // jump range; hits come in no set order, so the lowest one is taken.
+                        jumpHeight = raycastHits.Take(hitCount).Min(hit => hit.point.y) - ceilingCheck.position.y;
                     }
                     
                     // From v squared = 2gh with gravity negative; jumpHeight 1 and gravity -9.81
