@@ -81,9 +81,10 @@ public class Bridge : MonoBehaviour, ICursorInteractable
             UpdateState(State.Big);
             // Growing the bridge also moves the player straight to the teleport target, with the
             // controller off for the move so that its next Move does not put the player back.
-            FindObjectOfType<FirstPersonCharacterMovement>().GetComponent<CharacterController>().enabled = false;
-            FindObjectOfType<FirstPersonCharacterMovement>().transform.position = teleportTarget.position;
-            FindObjectOfType<FirstPersonCharacterMovement>().GetComponent<CharacterController>().enabled = true;
+            CharacterController characterController = FindObjectOfType<FirstPersonCharacterMovement>().GetComponent<CharacterController>();
+            characterController.enabled = false;
+            characterController.transform.position = teleportTarget.position;
+            characterController.enabled = true;
         }
         else
         {

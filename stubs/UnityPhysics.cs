@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public abstract class Collider : Component
     {
-        public bool enabled = true;
+        public virtual bool enabled { get; set; } = true;
         public bool isTrigger;
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace UnityEngine
         /// </summary>
         private Vector3? physicsPosition;
 
-        public new bool enabled
+        public override bool enabled
         {
             get => base.enabled;
             set
