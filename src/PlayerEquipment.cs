@@ -23,7 +23,7 @@ public class PlayerEquipment : MonoBehaviour
     
     private void Start()
     {
-        playerInput = ReInput.players.GetPlayer(0);
+        playerInput = ReInput.players.GetPlayer(RewiredConsts.Player.Player0);
     }
 
     public void Equip(EquipObject newObject)
@@ -76,7 +76,7 @@ public class PlayerEquipment : MonoBehaviour
 
     private void Update()
     {
-        if (HasEquipment && playerInput.GetButtonDown(10))
+        if (HasEquipment && playerInput.GetButtonDown(RewiredConsts.Action.Drop))
         {
             Drop();
         }

@@ -24,7 +24,7 @@ namespace FirstPersonCharacterController
 
         private void Start()
         {
-            playerInput = ReInput.players.GetPlayer(0);
+            playerInput = ReInput.players.GetPlayer(RewiredConsts.Player.Player0);
         }
 
         private void Update()
