@@ -34,11 +34,11 @@ namespace FirstPersonCharacterController
             
             // Hits come back from RaycastNonAlloc in no guaranteed order and at most 10 are kept,
             // so the first usable hit found is not necessarily the nearest.
-            int raycast = Physics.RaycastNonAlloc(cameraTransform.position, cameraTransform.forward, raycastHits, 10, (int)layerMask);
+            int hitCount = Physics.RaycastNonAlloc(cameraTransform.position, cameraTransform.forward, raycastHits, 10, layerMask);
 
             // CursorInteractable keeps the last component checked even when nothing is selected,
             // so callers should test IsSelecting first.
-            for (int i = 0; i < raycast; i++)
+            for (int i = 0; i < hitCount; i++)
             {
                 CursorInteractable = raycastHits[i].collider.GetComponent<ICursorInteractable>();
 
